@@ -31,13 +31,9 @@ public class SolriTroJsonWrapper
         Add(szKey, ulValue.ToString(), false);
     }
 
-    /// <summary>
-    /// bool.ToString() gives "True"/"False", which are not JSON literals, so output with bool
-    /// values is not valid strict JSON.
-    /// </summary>
     public void Add(string szKey, bool bValue)
     {
-        Add(szKey, bValue.ToString(), false);
+        Add(szKey, bValue ? "true" : "false", false);
     }
 
     public void Add(string szKey, decimal Value)
@@ -59,12 +55,11 @@ public class SolriTroJsonWrapper
     }
 
     /// <summary>
-    /// The kTime argument is ignored and the current time is written instead; the output is a
-    /// Mongo-style {$date:...} form whose $date key is unquoted.
+    /// The output is a Mongo-style {$date:...} form whose $date key is unquoted.
     /// </summary>
     public void Add(string szKey, DateTime kTime)
     {
-        string kTimeString = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.hhhZ");
+        string kTimeString = kTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
         mElements.Add("\"" + szKey + "\" : {$date:\"" + kTimeString + "\"}");
     }
 

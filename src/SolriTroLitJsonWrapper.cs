@@ -62,10 +62,6 @@ public class SolriTroLitJsonWrapper : MonoBehaviour
         Add(szKey, fValue.ToString());
     }
 
-    /// <summary>
-    /// As in SolriTroJsonWrapper, kTime is ignored and the current time is used. The produced text
-    /// has an unbalanced quote inside the string value.
-    /// </summary>
     public void Add(string szKey, DateTime kTime)
     {
         if (mState == 0)
@@ -76,8 +72,8 @@ public class SolriTroLitJsonWrapper : MonoBehaviour
 
         mJson.WritePropertyName(szKey);
 
-        string kTimeString = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.hhhZ");
-        string kDateString = "ISODate(" + kTimeString + "\")";
+        string kTimeString = kTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+        string kDateString = "ISODate(\"" + kTimeString + "\")";
 
         mJson.Write(kDateString);
     }
@@ -95,11 +91,13 @@ public class SolriTroLitJsonWrapper : MonoBehaviour
     }
 
     /// <summary>
-    /// If nothing was added, an object end is written without a start, which the LitJson writer may
-    /// reject.
+    /// With nothing added, an empty object is written.
     /// </summary>
     public override string ToString()
     {
+        if (mState == 0)
+            mJson.WriteObjectStart();
+
         if (mState != 2)
         {
             mJson.WriteObjectEnd();

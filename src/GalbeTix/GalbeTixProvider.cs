@@ -113,7 +113,7 @@ namespace GalbeTix
     public struct GalbeTix_Bool : IEquatable<GalbeTix_Bool>
     {
         private int m_handle;
-        private GalbeTix_Bool(bool bValue)
+        public GalbeTix_Bool(bool bValue)
         {
             this.m_handle = GalbeTix.CreateHandle();
             GalbeTixWrapper.SetIntVariable(this.m_handle, bValue ? 1 : 0);

@@ -1,0 +1,8 @@
+public class SolriTroIAP
+{
+    public enum StoreType
+    {
+        GooglePlay,
+        CafeBazaar,
+    }
+}
