@@ -10,7 +10,7 @@ public class SolriTroConfigSetting : ScriptableObject {
     //--------------------------------
     // 서비스 구분값
     //--------------------------------
-    private int isUse = 0;
+    [SerializeField] private int isUse = 0;
     public int IsUse
     {
         get { return isUse; }

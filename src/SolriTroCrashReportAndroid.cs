@@ -147,7 +147,7 @@ public static class SolriTroCrashReportAndroid
 		if (mLogUnhandledExceptionAsCrash)
 			PluginCallStatic("LogCrashException", name, reason, stack);
 		else
-			PluginCallStatic("LogCrashException", name, reason, stack);
+			PluginCallStatic("LogHandledException", name, reason, stack);
 	}
 
 	private static void OnUnhandledException(System.Object sender, UnhandledExceptionEventArgs args)

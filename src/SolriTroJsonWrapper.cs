@@ -1,11 +1,12 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 /// <summary>
-/// Builds a flat JSON object by string concatenation. Keys and string values are not escaped, so
-/// quotes or backslashes in them produce invalid JSON.
+/// Builds a flat JSON object by string concatenation. Quotes and backslashes are escaped in string
+/// values, not in keys.
 /// </summary>
 public class SolriTroJsonWrapper
 {
@@ -38,20 +39,17 @@ public class SolriTroJsonWrapper
 
     public void Add(string szKey, decimal Value)
     {
-        Add(szKey, Value.ToString(), false);
+        Add(szKey, Value.ToString(CultureInfo.InvariantCulture), false);
     }
 
-    /// <summary>
-    /// Numbers use the current culture, so a comma decimal separator can appear and break the JSON.
-    /// </summary>
     public void Add(string szKey, double dValue)
     {
-        Add(szKey, dValue.ToString(), false);
+        Add(szKey, dValue.ToString(CultureInfo.InvariantCulture), false);
     }
 
     public void Add(string szKey, float fValue)
     {
-        Add(szKey, fValue.ToString(), false);
+        Add(szKey, fValue.ToString(CultureInfo.InvariantCulture), false);
     }
 
     /// <summary>
@@ -59,7 +57,7 @@ public class SolriTroJsonWrapper
     /// </summary>
     public void Add(string szKey, DateTime kTime)
     {
-        string kTimeString = kTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+        string kTimeString = kTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture);
         mElements.Add("\"" + szKey + "\" : {$date:\"" + kTimeString + "\"}");
     }
 
@@ -67,6 +65,7 @@ public class SolriTroJsonWrapper
     {
         if (bIsStringType)
         {
+            szValue = (szValue ?? string.Empty).Replace("\\", "\\\\").Replace("\"", "\\\"");
             if (PrettyPrint)
                 mElements.Add("\t\"" + szKey + "\" : \"" + szValue + "\"");
             else

@@ -35,9 +35,9 @@ public class SolriTroLanguageHelper
             case SystemLanguage.Catalan:
                 kResultLanguageString = "CA"; // 카탈란
                 break;
-            // Unity's generic Chinese value is the only Chinese value mapped here; the simplified
-            // and traditional variants fall back to "EN".
             case SystemLanguage.Chinese:
+            case SystemLanguage.ChineseSimplified:
+            case SystemLanguage.ChineseTraditional:
                 kResultLanguageString = "ZH";
                 break;
             case SystemLanguage.Czech:

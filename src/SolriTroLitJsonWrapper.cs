@@ -1,14 +1,11 @@
 using System;
 using System.Text;
+using System.Globalization;
 using LitJson;
 
 using UnityEngine;
 
-/// <summary>
-/// Derives from MonoBehaviour but is built with new and a constructor; Unity does not support
-/// constructing MonoBehaviours this way.
-/// </summary>
-public class SolriTroLitJsonWrapper : MonoBehaviour
+public class SolriTroLitJsonWrapper
 {
     JsonWriter              mJson;
     /// <summary>
@@ -49,17 +46,17 @@ public class SolriTroLitJsonWrapper : MonoBehaviour
 
     public void Add(string szKey, decimal Value)
     {
-        Add(szKey, Value.ToString());
+        Add(szKey, Value.ToString(CultureInfo.InvariantCulture));
     }
 
     public void Add(string szKey, double dValue)
     {
-        Add(szKey, dValue.ToString());
+        Add(szKey, dValue.ToString(CultureInfo.InvariantCulture));
     }
 
     public void Add(string szKey, float fValue)
     {
-        Add(szKey, fValue.ToString());
+        Add(szKey, fValue.ToString(CultureInfo.InvariantCulture));
     }
 
     public void Add(string szKey, DateTime kTime)
@@ -72,7 +69,7 @@ public class SolriTroLitJsonWrapper : MonoBehaviour
 
         mJson.WritePropertyName(szKey);
 
-        string kTimeString = kTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+        string kTimeString = kTime.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture);
         string kDateString = "ISODate(\"" + kTimeString + "\")";
 
         mJson.Write(kDateString);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -53,7 +54,7 @@ public class SolriTroParamParser : MonoBehaviour
         if (nCount == -1)
             return false;
 
-        resFloat = float.Parse(source.Substring(0, nCount));
+        resFloat = float.Parse(source.Substring(0, nCount), CultureInfo.InvariantCulture);
         source = source.Remove(0, nCount + 1);
 
         return true;
@@ -66,7 +67,7 @@ public class SolriTroParamParser : MonoBehaviour
         if (nCount == -1)
             return false;
 
-        resDouble = double.Parse(source.Substring(0, nCount));
+        resDouble = double.Parse(source.Substring(0, nCount), CultureInfo.InvariantCulture);
         source = source.Remove(0, nCount + 1);
 
         return true;

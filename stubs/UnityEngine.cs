@@ -143,7 +143,7 @@ namespace UnityEngine
         English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic,
         Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese,
         Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, Unknown,
+        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
     }
 
     public static class Application

@@ -100,13 +100,18 @@ public class CrashReportTests
     }
 
     [Fact]
-    public void UnhandledExceptionIsSentAsCrash()
+    public void UnhandledExceptionFollowsCrashFlag()
     {
         MethodInfo kHandler = typeof(SolriTroCrashReportAndroid).GetMethod("OnUnhandledException", BindingFlags.NonPublic | BindingFlags.Static);
-        kHandler.Invoke(null, new object[] { AppDomain.CurrentDomain, new UnhandledExceptionEventArgs(new CrlfException(), true) });
-
+        UnhandledExceptionEventArgs kArgs = new UnhandledExceptionEventArgs(new CrlfException(), true);
+        SolriTroCrashReportAndroid.SetLogUnhandledExceptionAsCrash(true);
+        kHandler.Invoke(null, new object[] { AppDomain.CurrentDomain, kArgs });
+        SolriTroCrashReportAndroid.SetLogUnhandledExceptionAsCrash(false);
         Assert.True(Last().IsCrash);
         Assert.Equal(typeof(CrlfException).FullName, Last().Name);
         Assert.Equal("boom", Last().Reason);
+
+        kHandler.Invoke(null, new object[] { AppDomain.CurrentDomain, kArgs });
+        Assert.False(Last().IsCrash);
     }
 }

@@ -15,7 +15,7 @@ public class GalbeTixTests
         Assert.Equal(10, kValue.Get());
         kValue++;
         kValue++;
-        kValue--;
+        Assert.Equal(12, (int)kValue--);
         Assert.Equal(11, (int)kValue);
 
         GalbeTix_Int kCopy = kValue;
@@ -35,7 +35,7 @@ public class GalbeTixTests
         Assert.True(kValue.Mul(2));
         Assert.True(kValue.Div(4));
         kValue++;
-        kValue--;
+        Assert.Equal(4000000000L, (long)kValue--);
         Assert.Equal(3999999999L, (long)kValue);
 
         GalbeTix_Int64 kCopy = kValue;
@@ -64,7 +64,7 @@ public class GalbeTixTests
         Assert.True(kByte.Add(10));
         Assert.Equal(4, kByte.Get());
         Assert.Equal("260", kByte.ToString());
-        kByte--;
+        Assert.Equal(4, (byte)kByte--);
         Assert.True(kByte.Mul(20));
         Assert.Equal(20 * 259 % 256, (byte)kByte);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -35,6 +36,20 @@ static class Host
             Console.SetOut(kConsole);
         }
         return kWriter.ToString();
+    }
+
+    public static void InCulture(string szCulture, Action kAction)
+    {
+        CultureInfo kCulture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(szCulture);
+        try
+        {
+            kAction();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = kCulture;
+        }
     }
 
     public static string FreeUrl()

@@ -21,6 +21,15 @@ public class SdkScriptTests
         kJson.Add("at", new DateTime(2020, 1, 2, 15, 4, 5, 678));
         Assert.Equal("{\"n\" : 5,\"ok\" : true,\"name\" : \"abc\",\"at\" : {$date:\"2020-01-02T15:04:05.678Z\"}}", kJson.ToString());
 
+        SolriTroJsonWrapper kEscaped = new SolriTroJsonWrapper();
+        Host.InCulture("fa-IR", () =>
+        {
+            kEscaped.Add("rate", 1.5);
+            kEscaped.Add("at", new DateTime(2020, 1, 2));
+        });
+        kEscaped.Add("say", "a \"b\" c:\\");
+        Assert.Equal("{\"rate\" : 1.5,\"at\" : {$date:\"2020-01-02T00:00:00.000Z\"},\"say\" : \"a \\\"b\\\" c:\\\\\"}", kEscaped.ToString());
+
         kJson.PrettyPrint = true;
         kJson.Add("off", false);
         Assert.EndsWith(",\n\t\"off\" : false\n}", kJson.ToString().Replace("\r", ""));
@@ -33,8 +42,12 @@ public class SdkScriptTests
 
         SolriTroLitJsonWrapper kJson = new SolriTroLitJsonWrapper();
         kJson.Add("n", 5);
-        kJson.Add("at", new DateTime(2020, 1, 2, 15, 4, 5, 678));
-        Assert.Equal("{\"n\":\"5\",\"at\":\"ISODate(\\\"2020-01-02T15:04:05.678Z\\\")\"}", kJson.ToString());
+        Host.InCulture("fa-IR", () =>
+        {
+            kJson.Add("rate", 1.5);
+            kJson.Add("at", new DateTime(2020, 1, 2, 15, 4, 5, 678));
+        });
+        Assert.Equal("{\"n\":\"5\",\"rate\":\"1.5\",\"at\":\"ISODate(\\\"2020-01-02T15:04:05.678Z\\\")\"}", kJson.ToString());
     }
 
     private static Tuple<SolriTroResult, string> Request(string szUrl, params string[] szParams)
@@ -81,8 +94,11 @@ public class SdkScriptTests
 
         Assert.True(SolriTroParamParser.GetIntValue(ref szSource, ref nInt));
         Assert.True(SolriTroParamParser.GetLongValue(ref szSource, ref nLong));
-        Assert.True(SolriTroParamParser.GetFloatValue(ref szSource, ref fFloat));
-        Assert.True(SolriTroParamParser.GetDoubleValue(ref szSource, ref dDouble));
+        Host.InCulture("de-DE", () =>
+        {
+            Assert.True(SolriTroParamParser.GetFloatValue(ref szSource, ref fFloat));
+            Assert.True(SolriTroParamParser.GetDoubleValue(ref szSource, ref dDouble));
+        });
         Assert.True(SolriTroParamParser.GetBoolValue(ref szSource, ref bBool));
         Assert.True(SolriTroParamParser.GetStringValue(ref szSource, ref szString));
         Assert.Equal(SolriTroResult.API_COUPON_ALREADY_USED, SolriTroParamParser.GetResultValue(ref szSource));
@@ -98,6 +114,9 @@ public class SdkScriptTests
         Application.systemLanguage = SystemLanguage.Korean;
         Assert.Equal("KO", SolriTroLanguageHelper.Get2LetterISOCodeFromSystemLanguage(true));
         Assert.Equal("ko", SolriTroLanguageHelper.Get2LetterISOCodeFromSystemLanguage(false));
+
+        Application.systemLanguage = SystemLanguage.ChineseTraditional;
+        Assert.Equal("ZH", SolriTroLanguageHelper.Get2LetterISOCodeFromSystemLanguage(true));
 
         Application.systemLanguage = SystemLanguage.Unknown;
         Assert.Equal("EN", SolriTroLanguageHelper.Get2LetterISOCodeFromSystemLanguage(true));

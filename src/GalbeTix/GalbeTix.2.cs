@@ -101,18 +101,17 @@ namespace GalbeTix
         }	
 
         /// <summary>
-        /// The stored value is changed in place, and the returned struct shares the same handle.
+        /// The result is a new slot, and the operand's slot keeps its value, so x++ yields the old
+        /// value.
         /// </summary>
         static public GalbeTix_Int operator ++(GalbeTix_Int value)
         {
-            GalbeTixWrapper.AddIntVariable(value.m_handle, 1);
-            return value;
+            return new GalbeTix_Int((Int32)value + 1);
         }
 
         static public GalbeTix_Int operator --(GalbeTix_Int value)
         {
-            GalbeTixWrapper.SubIntVariable(value.m_handle, 1);
-            return value;
+            return new GalbeTix_Int((Int32)value - 1);
         }
 
         public override bool Equals(object obj)
@@ -234,14 +233,12 @@ namespace GalbeTix
 
         static public GalbeTix_Int64 operator ++(GalbeTix_Int64 value)
         {
-            GalbeTixWrapper.AddInt64Variable(value.m_handle, 1);
-            return value;
+            return new GalbeTix_Int64((Int64)value + 1);
         }
 
         static public GalbeTix_Int64 operator --(GalbeTix_Int64 value)
         {
-            GalbeTixWrapper.SubInt64Variable(value.m_handle, 1);
-            return value;
+            return new GalbeTix_Int64((Int64)value - 1);
         }
 
         public override bool Equals(object obj)

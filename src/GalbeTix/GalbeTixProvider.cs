@@ -237,19 +237,21 @@ namespace GalbeTix
         }
 
         /// <summary>
-        /// Changes the shared native value in place and returns the same handle, so both x++ and
-        /// ++x yield the updated value.
+        /// Writes the stored value plus one to a new slot and returns it, so the operand keeps its
+        /// value and x++ yields the old one.
         /// </summary>
         public static GalbeTix_Byte operator ++(GalbeTix_Byte value)
         {
-            GalbeTixWrapper.AddIntVariable(value.m_handle, 1);
-            return value;
+            GalbeTix_Byte kResult = new GalbeTix_Byte(0);
+            GalbeTixWrapper.SetIntVariable(kResult.m_handle, GalbeTixWrapper.GetIntVariable(value.m_handle) + 1);
+            return kResult;
         }
 
         public static GalbeTix_Byte operator --(GalbeTix_Byte value)
         {
-            GalbeTixWrapper.SubIntVariable(value.m_handle, 1);
-            return value;
+            GalbeTix_Byte kResult = new GalbeTix_Byte(0);
+            GalbeTixWrapper.SetIntVariable(kResult.m_handle, GalbeTixWrapper.GetIntVariable(value.m_handle) - 1);
+            return kResult;
         }
 
         public override bool Equals(object obj)
