@@ -111,7 +111,7 @@ public class SolriTroDialog
 	}
 
 	public static void OnDialogResult(int nID, SolriTroDialogResult eResult) {
-        bool bResult = ((int)eResult == (int)SolriTroDialogResult.Positive);
+        bool bResult = (eResult == SolriTroDialogResult.Positive);
 
         // Unknown or already answered IDs are ignored.
         if (mDelegates.ContainsKey(nID))

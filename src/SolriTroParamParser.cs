@@ -83,7 +83,7 @@ public class SolriTroParamParser : MonoBehaviour
         if (nCount == -1)
             return false;
 
-        resBool = (source.Substring(0, nCount) == "true" ? true : false);
+        resBool = (source.Substring(0, nCount) == "true");
         source = source.Remove(0, nCount + 1);
 
         return true;

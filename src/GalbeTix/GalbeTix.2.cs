@@ -75,8 +75,7 @@ namespace GalbeTix
 
             // Multiplication happens in managed code and the product is written back. Outside a
             // checked context an overflow wraps around.
-            Int32 value1 = (Int32)this * value;
-            return GalbeTixWrapper.SetIntVariable(m_handle, value1);
+            return GalbeTixWrapper.SetIntVariable(m_handle, (Int32)this * value);
         }
 
         /// <summary>
@@ -91,8 +90,7 @@ namespace GalbeTix
 
             // Division truncates toward zero: 7 / 2 stores 3 and -7 / 2 stores -3. A zero divisor
             // throws before the store is touched, so the old value remains.
-            Int32 value1 = (Int32)this / value;
-            return GalbeTixWrapper.SetIntVariable(m_handle, value1);
+            return GalbeTixWrapper.SetIntVariable(m_handle, (Int32)this / value);
         }
 
         static public implicit operator Int32(GalbeTix_Int value)
@@ -206,8 +204,7 @@ namespace GalbeTix
             if (!GalbeTix.VerifyHandleInt64(m_handle))
                 return false;
 
-            Int64 value1 = (Int64)this * value;
-            return GalbeTixWrapper.SetInt64Variable(m_handle, value1);
+            return GalbeTixWrapper.SetInt64Variable(m_handle, (Int64)this * value);
         }
 
         /// <summary>
@@ -222,8 +219,7 @@ namespace GalbeTix
 
             // The quotient truncates toward zero. A zero divisor throws before the write, leaving
             // the stored value unchanged.
-            Int64 value1 = (Int64)this / value;
-            return GalbeTixWrapper.SetInt64Variable(m_handle, value1);
+            return GalbeTixWrapper.SetInt64Variable(m_handle, (Int64)this / value);
         }
 
         static public implicit operator Int64(GalbeTix_Int64 value)

@@ -127,12 +127,12 @@ namespace GalbeTix
         public bool Get()
         {
             // Any positive stored int reads as true, and zero or a negative int reads as false.
-            return GalbeTixWrapper.GetIntVariable(this.m_handle) > 0 ? true : false;
+            return GalbeTixWrapper.GetIntVariable(this.m_handle) > 0;
         }
 
         public static implicit operator bool(GalbeTix_Bool value)
         {
-            return GalbeTixWrapper.GetIntVariable(value.m_handle) > 0 ? true : false;
+            return GalbeTixWrapper.GetIntVariable(value.m_handle) > 0;
         }
 
         public override bool Equals(object obj)
@@ -147,8 +147,8 @@ namespace GalbeTix
 
         public bool Equals(GalbeTix_Bool obj)
         {
-            bool obj_value = GalbeTixWrapper.GetIntVariable(obj.m_handle) > 0 ? true : false;
-            bool this_value = GalbeTixWrapper.GetIntVariable(this.m_handle) > 0 ? true : false;
+            bool obj_value = GalbeTixWrapper.GetIntVariable(obj.m_handle) > 0;
+            bool this_value = GalbeTixWrapper.GetIntVariable(this.m_handle) > 0;
             if (obj_value == this_value)
             {
                 return true;
@@ -174,7 +174,7 @@ namespace GalbeTix
         public GalbeTix_Byte(byte nValue)
         {
             this.m_handle = GalbeTixWrapper.CreateSecureVar_4Bytes();
-            GalbeTixWrapper.SetIntVariable(this.m_handle, (int)nValue);
+            GalbeTixWrapper.SetIntVariable(this.m_handle, nValue);
         }
 
         public static GalbeTix_Byte Zero
@@ -192,17 +192,17 @@ namespace GalbeTix
 
         public bool Set(byte value)
         {
-            return GalbeTixWrapper.SetIntVariable(this.m_handle, (int)value);
+            return GalbeTixWrapper.SetIntVariable(this.m_handle, value);
         }
 
         public bool Add(byte value)
         {
-            return GalbeTixWrapper.AddIntVariable(this.m_handle, (int)value);
+            return GalbeTixWrapper.AddIntVariable(this.m_handle, value);
         }
 
         public bool Sub(byte value)
         {
-            return GalbeTixWrapper.SubIntVariable(this.m_handle, (int)value);
+            return GalbeTixWrapper.SubIntVariable(this.m_handle, value);
         }
 
         public bool Mul(byte value)
@@ -215,7 +215,7 @@ namespace GalbeTix
             // The product is cut to 8 bits before storing, so 20 times 20 gives 400 and stores
             // 144.
             byte byValue = (byte)(this.Get() * value);
-            return GalbeTixWrapper.SetIntVariable(this.m_handle, (int)byValue);
+            return GalbeTixWrapper.SetIntVariable(this.m_handle, byValue);
         }
 
         public bool Div(byte value)
@@ -228,7 +228,7 @@ namespace GalbeTix
             // A zero divisor throws DivideByZeroException before anything is written, leaving the
             // stored value unchanged.
             byte byValue = (byte)(this.Get() / value);
-            return GalbeTixWrapper.SetIntVariable(this.m_handle, (int)byValue);
+            return GalbeTixWrapper.SetIntVariable(this.m_handle, byValue);
         }
 
         public static implicit operator byte(GalbeTix_Byte value)
@@ -292,7 +292,7 @@ namespace GalbeTix
         public GalbeTix_Double(float fValue)
         {
             this.m_handle = GalbeTixWrapper.CreateSecureVar_8Bytes();
-            GalbeTixWrapper.SetDoubleVariable(this.m_handle, (double)fValue);
+            GalbeTixWrapper.SetDoubleVariable(this.m_handle, fValue);
         }
 
         public static GalbeTix_Double Zero
@@ -331,7 +331,7 @@ namespace GalbeTix
             }
 
             double dValue = ((double)this) * value;
-            return GalbeTixWrapper.SetDoubleVariable(this.m_handle, (double)dValue);
+            return GalbeTixWrapper.SetDoubleVariable(this.m_handle, dValue);
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace GalbeTix
             }
 
             double dValue = ((double)this) / value;
-            return GalbeTixWrapper.SetDoubleVariable(this.m_handle, (double)dValue);
+            return GalbeTixWrapper.SetDoubleVariable(this.m_handle, dValue);
         }
 
         public static implicit operator double(GalbeTix_Double value)
