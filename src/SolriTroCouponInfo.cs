@@ -12,9 +12,9 @@ public class SolriTroCouponInfo
     /// The arguments come as key, item index, consumed flag, message, which is not the field
     /// declaration order.
     /// </summary>
-    public SolriTroCouponInfo(long mKey, int nItemIndex, bool bIsConsumed, string szItemMessage)
+    public SolriTroCouponInfo(long nKey, int nItemIndex, bool bIsConsumed, string szItemMessage)
     {
-        mCouponKey = mKey;
+        mCouponKey = nKey;
         mRewardItemIndex = nItemIndex;
         mIsConsumed = bIsConsumed;
         mRewardItemMessage = szItemMessage;

@@ -24,8 +24,7 @@ public class SolriTroHttpUtl
     /// </summary>
     public static void DoRequest(string szURL, string[] szParams, DelegateHttpResult callback)
     {
-        SolriTroHttpUtl TempSelf = new SolriTroHttpUtl(szURL, callback);
-        TempSelf.Execute(szParams);
+        new SolriTroHttpUtl(szURL, callback).Execute(szParams);
     }
 
     /// <summary>
@@ -35,26 +34,26 @@ public class SolriTroHttpUtl
     /// </summary>
     public void Execute(string[] szParams)
     {
-        string akey = string.Empty;
+        string szQuery = string.Empty;
         for (int i = 0; i < szParams.Length; ++i)
         {
-            string[] tmp = szParams[i].Split('&');
-            string key = tmp[0];
+            string[] szPair = szParams[i].Split('&');
+            string key = szPair[0];
             string value = string.Empty;
-            if (tmp.Length >= 2)
-                value = tmp[1];
+            if (szPair.Length >= 2)
+                value = szPair[1];
 
             // Keys and values are appended as given, with no URL encoding, so callers must pass
             // query-safe text.
-            akey += key + "=" + value;
+            szQuery += key + "=" + value;
 
             if (i + 1 < szParams.Length)
-                akey += "&";
+                szQuery += "&";
         }
 
         // Parameters travel in the query string even though the method is POST; the request body
         // stays empty.
-        HttpWebRequest req = (HttpWebRequest)WebRequest.Create(mURL + "?" + akey);
+        HttpWebRequest req = (HttpWebRequest)WebRequest.Create(mURL + "?" + szQuery);
 
         req.ContentType = "applicaion/json; charset=UTF-8";
         req.Method = "POST";
@@ -118,11 +117,11 @@ public class SolriTroHttpUtl
 
             // The reply must be a JSON object with a "Result" member; its integer is cast straight
             // to SolriTroResult, so an undefined number yields an unnamed enum value.
-            JsonData Ob = JsonMapper.ToObject(kResponseString);
+            JsonData kJson = JsonMapper.ToObject(kResponseString);
 
             // A missing "Result" key or a non-numeric value throws an exception other than
             // JsonException, which escapes this handler.
-            int nResult = Convert.ToInt32(Ob["Result"].ToString());
+            int nResult = Convert.ToInt32(kJson["Result"].ToString());
             SolriTroResult eResult = (SolriTroResult) nResult;
 
             if (mCallback != null)
