@@ -55,7 +55,7 @@ public class SolriTroHttpUtl
         // stays empty.
         HttpWebRequest req = (HttpWebRequest)WebRequest.Create(mURL + "?" + szQuery);
 
-        req.ContentType = "applicaion/json; charset=UTF-8";
+        req.ContentType = "application/json; charset=UTF-8";
         req.Method = "POST";
         // The order matters: the request stream must be obtained and closed before
         // BeginGetResponse, or the POST never completes.

@@ -65,14 +65,14 @@ public class SdkScriptTests
         string szSeen = null;
         using (HttpListener kServer = Host.Serve(szUrl, kContext =>
         {
-            szSeen = kContext.Request.HttpMethod + " " + kContext.Request.Url.Query;
+            szSeen = kContext.Request.HttpMethod + " " + kContext.Request.ContentType + " " + kContext.Request.Url.Query;
             string szBody = kContext.Request.Url.Query.Contains("json=no") ? "<html>" : "{\"Result\":10010,\"Msg\":\"bad\"}";
             byte[] kBytes = Encoding.UTF8.GetBytes(szBody);
             kContext.Response.OutputStream.Write(kBytes, 0, kBytes.Length);
         }))
         {
             Tuple<SolriTroResult, string> kReply = Request(szUrl + "coupon", "code&AB12", "player&7");
-            Assert.Equal("POST ?code=AB12&player=7", szSeen);
+            Assert.Equal("POST application/json; charset=UTF-8 ?code=AB12&player=7", szSeen);
             Assert.Equal(SolriTroResult.API_COUPON_INVALID_CODE, kReply.Item1);
             Assert.Equal("{\"Result\":10010,\"Msg\":\"bad\"}", kReply.Item2);
 
