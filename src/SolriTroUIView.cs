@@ -77,7 +77,7 @@ public class SolriTroUIView : MonoBehaviour {
 			nHandler = SolriTroUnityController.IncrementHandler();
 			SolriTroUnityController.HANDLER_DIC.Add(nHandler, callback);
 		}	
-		SolriTroLog.Log("[SolriTroSession] ShowCSInqueryView : " + nHandler);
+		SolriTroLog.Log("[SolriTroSession] ShowCSInquiryView : " + nHandler);
 		SolriTroUnityController.solritro_show_cs_inquiry(nHandler, szTitle);
 	}
 
